@@ -1,0 +1,18 @@
+using System;
+
+using MPicker = Microsoft.Maui.Storage.FilePicker;
+using MFilePicker = Microsoft.Maui.Storage.FilePickerFileType;
+using System.Threading.Tasks;
+
+namespace REMSView.Libraries;
+
+public class FilePicker : IFilePicker
+{
+    public async Task<string> PickFile()
+    {
+        var file = await MPicker.Default.PickAsync();
+
+        // Null when the user cancels.
+        return file?.FullPath;
+    }
+}
