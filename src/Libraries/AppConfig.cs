@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Reflection;
 
 using REMSView.Data;
-using REMSView.Properties.DefaultSettings;
+using static REMSView.Properties.DefaultSettings;
 
 namespace REMSView.Libraries
 {
