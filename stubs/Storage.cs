@@ -46,13 +46,14 @@ namespace Microsoft.Maui.Storage
     internal static class ConsoleDialog
     {
         /// <summary>
-        /// Asks for a path on the console; null when the answer is empty.
+        /// Asks for a path on the console and gives it in full, as a dialog would; null when the
+        /// answer is empty.
         /// </summary>
         internal static Task<string> AskPath(string question) => Task.Run(() =>
         {
             Console.Write(question + " (empty to cancel): ");
             string answer = Console.ReadLine()?.Trim();
-            return string.IsNullOrEmpty(answer) ? null : answer;
+            return string.IsNullOrEmpty(answer) ? null : Path.GetFullPath(answer);
         });
     }
 }

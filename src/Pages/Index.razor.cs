@@ -446,10 +446,10 @@ public class Index : ComponentBase
         if (string.IsNullOrEmpty(localSaveDirectory)) return;
 
         // Store the save directory for future use
-        saveDirectory = localSaveDirectory + "\\";
+        saveDirectory = localSaveDirectory + Path.DirectorySeparatorChar;
 
         // Extract base file name without extension
-        string prefix = fileName.Substring(fileName.LastIndexOf("\\"));
+        string prefix = fileName.Substring(fileName.LastIndexOf(Path.DirectorySeparatorChar));
         int extensionStart = prefix.LastIndexOf(".");
         // The check is > 0 rather than >= 0, so a dot at index 0 is not treated as an extension.
         // For a prefix like "\data.txt", the dot is at 5 and the prefix becomes "\data".
