@@ -1,5 +1,6 @@
 using AngleSharp.Dom;
 using Bunit;
+using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.DependencyInjection;
 using REMSView.Libraries;
@@ -109,5 +110,82 @@ public class IndexTests : IDisposable
         Assert.Contains("        250 -   500                    1           330", org);
         Assert.Equal(new[] { "sample.dst", "sample.err", "sample.txt", "sample_1000001.dst", "sample_2000010.dst", "sample_9999999.dst" },
             Directory.GetFiles(folder).Select(Path.GetFileName).Order(StringComparer.Ordinal));
+    }
+
+    private IElement RuleBox(string label) =>
+        page.Find("#" + page.FindAll("label").Single(element => element.TextContent == label).GetAttribute("for"));
+
+    [Fact]
+    public async Task SelectRulesSavesTheBoxesAndValidationNamesTheDisabledRules()
+    {
+        await Click("Select Rules");
+        await RuleBox("Monitoring Year").ChangeAsync(new ChangeEventArgs { Value = false });
+
+        foreach (string dependent in new[] { "Beginning/Ending Monitoring Dates", "Birth Dates", "Age" })
+            Assert.True(!RuleBox(dependent).HasAttribute("checked") && RuleBox(dependent).HasAttribute("disabled"));
+
+        await RuleBox("CED <= TED").ChangeAsync(new ChangeEventArgs { Value = false });
+        await Button("Save Selection").ClickAsync(new MouseEventArgs());
+
+        Rules rules = Rules.Instance;
+        Assert.Empty(page.FindAll(".modal"));
+        Assert.Equal((false, false, false, false, false, true, true),
+            (rules.monitorYearBox, rules.monitoringRangeBox, rules.birthDateBox, rules.ageBox, rules.cedBox, rules.edTotalBox, rules.firstLastBox));
+        await ValidateSample();
+        Assert.Contains("disabled by request:\n    Monitoring Year\n    Beginning / Ending Monitoring Dates\n    Birth Date\n    Age\n    CED <= TED\n", Report);
+    }
+
+    [Fact]
+    public async Task SetDefaultsChecksEveryRule()
+    {
+        Rules.Instance.monitorYearBox = false;
+        Rules.Instance.todBox = false;
+        await Click("Select Rules");
+        Assert.True(RuleBox("Birth Dates").HasAttribute("disabled"));
+
+        await Button("Set Defaults").ClickAsync(new MouseEventArgs());
+
+        var boxes = page.FindAll("input[type=checkbox]");
+        Assert.Equal(29, boxes.Count);
+        Assert.All(boxes, box => Assert.True(box.HasAttribute("checked") && !box.HasAttribute("disabled")));
+    }
+
+    [Fact]
+    public async Task CancelClosesRulesWithoutChange()
+    {
+        await Click("Select Rules");
+        await RuleBox("Gender").ChangeAsync(new ChangeEventArgs { Value = false });
+        await Button("Cancel").ClickAsync(new MouseEventArgs());
+
+        Assert.Empty(page.FindAll(".modal"));
+        Assert.True(Rules.Instance.genderBox);
+        await Click("Select Rules");
+        Assert.True(RuleBox("Gender").HasAttribute("checked"));
+    }
+
+    [Theory]
+    [InlineData("Show Format", "<h2>Data File Format</h2>")]
+    [InlineData("Help", "<h2>REMSView Help</h2>")]
+    public async Task DocumentButtonOpensItsPageInADialog(string button, string heading)
+    {
+        await Click(button);
+
+        Assert.Contains(heading, page.Find(".modal-dialog.modal-xl .modal-body").InnerHtml);
+        Assert.Single(page.FindAll(".modal-backdrop"));
+        await page.Find(".modal-footer button").ClickAsync(new MouseEventArgs());
+        Assert.Empty(page.FindAll(".modal"));
+    }
+
+    [Fact]
+    public async Task RulesHelpOpensOverTheRulesDialog()
+    {
+        await Click("Select Rules");
+        await page.Find("i.fa-question-circle").ClickAsync(new MouseEventArgs());
+
+        Assert.Equal(2, page.FindAll(".modal").Count);
+        Assert.Contains("<h2>Validation Rules</h2>", page.FindAll(".modal-body")[1].InnerHtml);
+        await page.Find("#rulesHelpModalLabel + .btn-close").ClickAsync(new MouseEventArgs());
+        Assert.Single(page.FindAll(".modal"));
+        Assert.NotNull(page.Find("#rulesModalLabel"));
     }
 }

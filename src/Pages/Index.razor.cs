@@ -361,10 +361,10 @@ public class Index : ComponentBase
         body.AddMarkupContent(51, Legend("Dose Limits"));
         AddRuleCheckbox(body, 52, "cb20", "Total Effective Dose (TED)", CB20, value => CB20 = value);
         // The less-than sign is written as an entity because the label is rendered as markup.
-        AddRuleCheckbox(body, 53, "cb21", "ED Total &lt;= TED", CB21, value => CB21 = value);
-        AddRuleCheckbox(body, 54, "cb22", "ED Neutrons only &lt;= TED and ED Total", CB22, value => CB22 = value);
-        AddRuleCheckbox(body, 55, "cb23", "CED &lt;= TED", CB23, value => CB23 = value);
-        AddRuleCheckbox(body, 56, "cb24", "TED =  total ED + total CED", CB24, value => CB24 = value);
+        AddRuleCheckbox(body, 53, "cb21", "CED &lt;= TED", CB21, value => CB21 = value);
+        AddRuleCheckbox(body, 54, "cb22", "TED =  total ED + total CED", CB22, value => CB22 = value);
+        AddRuleCheckbox(body, 55, "cb23", "ED Neutrons only &lt;= TED and ED Total", CB23, value => CB23 = value);
+        AddRuleCheckbox(body, 56, "cb24", "ED Total &lt;= TED", CB24, value => CB24 = value);
         AddRuleCheckbox(body, 57, "cb25", "TOD = ED Total + max(CEqD)", CB25, value => CB25 = value);
         AddRuleCheckbox(body, 58, "cb26", "Other Maximum Dose Limits", CB26, value => CB26 = value);
         body.CloseElement();
