@@ -11,7 +11,7 @@ namespace Microsoft.Maui.Storage
         /// The app's folder in the user's data folder, created if missing.
         /// </summary>
         public static string AppDataDirectory =>
-            Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
+            Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create),
                 Microsoft.Maui.Controls.Application.Current.GetType().Assembly.GetName().Name)).FullName;
 
         public static Task<Stream> OpenAppPackageFileAsync(string filename) =>

@@ -22,7 +22,7 @@ public class IndexTests : IDisposable
 
     public void Dispose()
     {
-        Rules.instance = null;
+        Rules.instance = null!;
         context.Dispose();
         Directory.Delete(folder, true);
     }
