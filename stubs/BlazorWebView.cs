@@ -118,24 +118,29 @@ namespace Microsoft.AspNetCore.Components.WebView.Maui
         }
 
         /// <summary>
-        /// The latest page to connect is the one attached; its messages go to the manager.
+        /// The latest page to connect is the one attached; its messages go to the manager until it
+        /// closes or goes away (a reload or a closed tab drops the connection).
         /// </summary>
         private async Task RelayAsync(WebSocket socket)
         {
             page = socket;
             var buffer = new byte[16384];
             var message = new MemoryStream();
-            while (true)
+            try
             {
-                WebSocketReceiveResult result = await socket.ReceiveAsync(buffer, CancellationToken.None);
-                if (result.MessageType == WebSocketMessageType.Close)
-                    return;
-                message.Write(buffer, 0, result.Count);
-                if (result.EndOfMessage)
+                WebSocketReceiveResult result;
+                while ((result = await socket.ReceiveAsync(buffer, CancellationToken.None)).MessageType != WebSocketMessageType.Close)
                 {
-                    MessageReceived(appBaseUri, Encoding.UTF8.GetString(message.ToArray()));
-                    message.SetLength(0);
+                    message.Write(buffer, 0, result.Count);
+                    if (result.EndOfMessage)
+                    {
+                        MessageReceived(appBaseUri, Encoding.UTF8.GetString(message.ToArray()));
+                        message.SetLength(0);
+                    }
                 }
+            }
+            catch (WebSocketException)
+            {
             }
         }
 

@@ -28,7 +28,7 @@ namespace Microsoft.Maui
 
     public class MauiWinUIWindow
     {
-        public IntPtr WindowHandle { get; } = IntPtr.Zero;
+        public IntPtr WindowHandle { get; }
     }
 }
 
@@ -48,7 +48,7 @@ namespace Microsoft.Maui.Hosting
 
     public class MauiAppBuilder
     {
-        public IServiceCollection Services { get; } = new ServiceCollection().AddLogging();
+        public IServiceCollection Services { get; } = new ServiceCollection();
 
         public MauiAppBuilder UseMauiApp<TApp>() where TApp : Microsoft.Maui.Controls.Application
         {
@@ -76,7 +76,7 @@ namespace Microsoft.Maui.Controls
         public IReadOnlyList<Window> Windows { get; private set; } = Array.Empty<Window>();
 
         /// <summary>
-        /// The app's window is opened for the first page it is given.
+        /// Setting the page opens the app's window for it.
         /// </summary>
         public Page MainPage
         {

@@ -16,6 +16,7 @@ public class IndexTests : IDisposable
 
     public IndexTests()
     {
+        // The app as it starts: the folder picker of Save Results takes its window.
         MauiProgram.CreateMauiApp().Services.GetRequiredService<Microsoft.Maui.Controls.Application>();
         page = context.Render<Pages.Index>();
     }
