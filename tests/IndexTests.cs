@@ -54,6 +54,8 @@ public class IndexTests : IDisposable
             Records.Make("idNumber=555", "TED=999"),
             "short record",
         });
+        // Data files are often write-protected; validation only reads them.
+        File.SetUnixFileMode(file, UnixFileMode.UserRead);
         await Click("Validate Data", file);
         return file;
     }
@@ -111,6 +113,19 @@ public class IndexTests : IDisposable
         Assert.Contains("        250 -   500                    1           330", org);
         Assert.Equal(new[] { "sample.dst", "sample.err", "sample.txt", "sample_1000001.dst", "sample_2000010.dst", "sample_9999999.dst" },
             Directory.GetFiles(folder).Select(Path.GetFileName).Order(StringComparer.Ordinal));
+    }
+
+    [Fact]
+    public async Task SaveResultsReportsAFailedWriteInsteadOfTheFolder()
+    {
+        await ValidateSample();
+        // A full disk under the file-wide distribution, written after the .err file.
+        File.CreateSymbolicLink(Path.Combine(folder, "sample.dst"), "/dev/full");
+
+        await Click("Save Results", folder);
+
+        Assert.Contains("Error while saving the results: System.IO.IOException: No space left on device", Report);
+        Assert.DoesNotContain("Results Saved To:", Report);
     }
 
     private IElement RuleBox(string label) =>

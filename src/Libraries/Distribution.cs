@@ -131,8 +131,8 @@ public class Distribution {
             fileName = saveDirectory + inputfile_basename + ".dst";
         else
             fileName = saveDirectory + inputfile_basename + "_" + orgCode + ".dst";
-        // An IOException while writing is swallowed, so a failed report gives no signal to the
-        // caller.
+        // An IOException while writing goes on to the caller, so a failed report is not taken
+        // for a saved one.
         try
         {
             using (StreamWriter fw = new StreamWriter(fileName))
@@ -140,8 +140,9 @@ public class Distribution {
                 printDist(inputfilename, fw);
             }
         }
-        catch (IOException e)
+        catch (IOException)
         {
+            throw;
         }
     }
 

@@ -470,12 +470,12 @@ public class Index : ComponentBase
                 distSet.printOut(fileName, saveDirectory, prefix);
             }
         }
-        catch (Exception)
+        catch (Exception e)
         {
-
+            currentRes += "Error while saving the results: " + e.ToString() + "\n";
+            return;
         }
-        // This line is appended after the try block, so it is added whether or not the writes
-        // above completed.
+        // This line is appended only when the writes above completed.
         currentRes += "Results Saved To: " + saveDirectory + "\n";
     }
 
@@ -525,7 +525,7 @@ public class Index : ComponentBase
             int totalRecords = 0, numberWithError = 0, numberWithWarn = 0, numberWithBoth = 0, numberPassed = 0;
 
             // Open the test data file for reading
-            using (FileStream fs = new FileStream(fileName, FileMode.Open))
+            using (FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read))
             {
                 using (StreamReader testDataFile = new StreamReader(fs))
                 {
