@@ -18,10 +18,6 @@ namespace Microsoft.Maui.Storage
             Task.Run<Stream>(() => File.OpenRead(Path.Combine(AppContext.BaseDirectory, filename)));
     }
 
-    public class FilePickerFileType
-    {
-    }
-
     public class FileResult
     {
         public FileResult(string fullPath)

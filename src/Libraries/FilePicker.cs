@@ -1,7 +1,6 @@
 using System;
 
 using MPicker = Microsoft.Maui.Storage.FilePicker;
-using MFilePicker = Microsoft.Maui.Storage.FilePickerFileType;
 using System.Threading.Tasks;
 
 namespace REMSView.Libraries;

@@ -4,8 +4,6 @@ using Windows.Storage;
 using Windows.Storage.Pickers;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
-using MPicker = Microsoft.Maui.Storage.FilePicker;
-using MFilePicker = Microsoft.Maui.Storage.FilePickerFileType;
 using WinRT.Interop;
 using System.Threading.Tasks;
 
