@@ -52,7 +52,7 @@ namespace REMSView.Libraries
 			// already exist.
 			Hashtable answer = new Hashtable();
 			props = new Dictionary<string, Object>();
-			props.Add("VERSION", "4.0");
+			props.Add("VERSION", VERSION);
 
 			// data fields
 			this.fieldDefns = this.loadDataFieldDefs();
@@ -357,8 +357,8 @@ namespace REMSView.Libraries
 				mi_name = converted[i].Name;
 				if (mi_name != null && mi_name.Length > 0)
 				{
-					// Organization and radionuclide codes come from fixed file names; every other
-					// list uses the file name stored in its LIST member.
+					// Organization and radionuclide codes have readers of their own; every other
+					// list is read from the file name stored in its LIST member.
 					if (mi_name.Equals("ORGCODE"))
 					{
 						orgCodes = this.getOrgCodes();
@@ -465,7 +465,7 @@ namespace REMSView.Libraries
 
 			Dictionary<string, string> hm = new Dictionary<string, string>();
 
-			propertyFile = "orgcode2.list";
+			propertyFile = LIST.ORGCODE;
 
 			if (!String.IsNullOrEmpty(propertyFile))
 			{
@@ -533,7 +533,7 @@ namespace REMSView.Libraries
 			int count = 0;
 			ArrayList hm = new ArrayList();
 
-			propertyFile = "radionuclide2.list";
+			propertyFile = LIST.RADIONUCLIDE;
 
 			if (!String.IsNullOrEmpty(propertyFile))
 			{

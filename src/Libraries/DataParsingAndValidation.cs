@@ -1,4 +1,5 @@
 using REMSView.Data;
+using REMSView.Properties;
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -124,18 +125,18 @@ namespace REMSView.Libraries
                 // We have a nonblank, noncomment "line" that should be a record to validate.
 
                 // Now test lengths if CAIRS Registry file
-                if (inputLine.Length > 532)
+                if (inputLine.Length > DefaultSettings.MaxRecordLineLength)
                 {
-                    string lmsg = $"Record length exceeds {532} characters.";
+                    string lmsg = $"Record length exceeds {DefaultSettings.MaxRecordLineLength} characters.";
                     ErrorMsg(lmsg);
                     // break out of this record
                     throw new System.ApplicationException(lmsg);
                 }
                 // Lines of 393 to 532 characters are accepted. Fields lying beyond a shorter
                 // line's end simply read as blank.
-                if (inputLine.Length < 393)
+                if (inputLine.Length < DefaultSettings.MinRecordLineLength)
                 {
-                    string lmsg = $"Record length is less than {393} characters.";
+                    string lmsg = $"Record length is less than {DefaultSettings.MinRecordLineLength} characters.";
                     ErrorMsg(lmsg);
                     // break out of this record
                     throw new System.ApplicationException(lmsg);

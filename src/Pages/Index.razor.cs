@@ -6,6 +6,7 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using REMSView.Libraries;
+using static REMSView.Properties.DefaultSettings;
 
 namespace REMSView.Pages;
 
@@ -133,10 +134,10 @@ public class Index : ComponentBase
         "       found during validation.");
 
     /// <summary>
-    /// The report starts as 532 spaces, so the results cell has content before any file is
-    /// validated.
+    /// The report starts as one record's width of spaces, so the results cell has content before
+    /// any file is validated.
     /// </summary>
-    public string currentRes = new String(" ".ToCharArray()[0], 532);
+    public string currentRes = new String(' ', MaxRecordLineLength);
 
     // Renders the page: navigation bar, results table, footer and the four modal dialogs
     protected override void BuildRenderTree(RenderTreeBuilder builder)
@@ -665,7 +666,7 @@ public class Index : ComponentBase
         // Reference: https://learn.microsoft.com/en-us/dotnet/maui/platform-integration/storage/file-system-helpers
         string myFile;
         // The name is a non-empty literal, so this branch always runs.
-        if (!String.IsNullOrEmpty(myFile = "REMSFormat3.htm"))
+        if (!String.IsNullOrEmpty(myFile = HELP_FORMAT))
         {
             try
             {
@@ -701,7 +702,7 @@ public class Index : ComponentBase
 
         // Locate the HTML file for the help documentation packaged with the MAUI app
         string myFile;
-        if (!String.IsNullOrEmpty(myFile = "REMSViewHelp3.htm"))
+        if (!String.IsNullOrEmpty(myFile = HELP_GENERAL))
         {
             try
             {
@@ -734,7 +735,7 @@ public class Index : ComponentBase
 
         // Name of HTML file containing help documentation for validation rules
         string myFile;
-        if (!String.IsNullOrEmpty(myFile = "RulesHelp3.htm"))
+        if (!String.IsNullOrEmpty(myFile = HELP_RULES))
         {
             try
             {
