@@ -225,9 +225,7 @@ namespace REMSView.Libraries
 					// add list name to used lists
 					fieldNames.Add(dataFieldMIs[i].Name);
 
-					DataField thefield = null;
-					thefield = this.getDataFieldParameters(dataFieldMIs[i].Name);
-					answer.Add(dataFieldMIs[i].Name, thefield);
+					answer.Add(dataFieldMIs[i].Name, this.getDataFieldParameters(dataFieldMIs[i].Name));
                 }
             }
 
@@ -393,7 +391,6 @@ namespace REMSView.Libraries
 		{
 			string mi_name = null;
 			string propertyFile = null;
-			int count = 0;
 
 			ArrayList answer = new ArrayList();
 
@@ -417,7 +414,6 @@ namespace REMSView.Libraries
 			{
 				try
 				{
-					count++;
 					// Blocks on the async open; a file that is not packaged surfaces from .Result
 					// as an AggregateException, which the IOException catch does not handle.
 					using (System.IO.Stream theStream = Microsoft.Maui.Storage.FileSystem.OpenAppPackageFileAsync(propertyFile).Result)
@@ -461,7 +457,6 @@ namespace REMSView.Libraries
 			string organizationName = null;
 			string line = null;
 			string propertyFile = null;
-			int count = 0;
 
 			Dictionary<string, string> hm = new Dictionary<string, string>();
 
@@ -471,7 +466,6 @@ namespace REMSView.Libraries
 			{
 				try
 				{
-					count++;
 					using (System.IO.Stream theStream = Microsoft.Maui.Storage.FileSystem.OpenAppPackageFileAsync(propertyFile).Result)
 					using (System.IO.StreamReader reader = new System.IO.StreamReader(theStream))
 					{
@@ -530,7 +524,6 @@ namespace REMSView.Libraries
 			String line = "";
 
 			string propertyFile = null;
-			int count = 0;
 			ArrayList hm = new ArrayList();
 
 			propertyFile = LIST.RADIONUCLIDE;
@@ -539,7 +532,6 @@ namespace REMSView.Libraries
 			{
 				try
 				{
-					count++;
 					using (System.IO.Stream theStream = Microsoft.Maui.Storage.FileSystem.OpenAppPackageFileAsync(propertyFile).Result)
 					using (System.IO.StreamReader reader = new System.IO.StreamReader(theStream))
 					{
@@ -550,8 +542,6 @@ namespace REMSView.Libraries
 							line = line.Trim();
 							if (!line.StartsWith("#") && !String.IsNullOrEmpty(line))
 							{
-								// Already trimmed above, so this second trim changes nothing.
-								line = line.Trim();
 								hm.Add(line);
 							}
 

@@ -109,7 +109,7 @@ namespace REMSView.Libraries
                 // This relies on the blank test above having thrown for empty input. Substring(0,
                 // 1) on an empty string would throw and be reported as an unrecoverable format
                 // error.
-                if (inputLine.Substring(0, 1) == $"#")
+                if (inputLine.Substring(0, 1) == "#")
                 {
                     string cmsg = "Comment line detected in input file.";
                     if (rules.commentLineBox)
@@ -580,7 +580,7 @@ namespace REMSView.Libraries
             }
 
             string currentValue = currentRecord["Gender"];
-            string shouldString = $"Should be M or F, or U if information is unavailable.";
+            string shouldString = "Should be M or F, or U if information is unavailable.";
 
             if (string.IsNullOrEmpty(currentValue))
             {
@@ -637,7 +637,6 @@ namespace REMSView.Libraries
             try
             {
                 startD = DateOnly.Parse(startS.Substring(0, 4) + "-" + startS.Substring(4, 2) + "-" + startS.Substring(6));
-                var year = startD.Year;
             }
             catch (System.Exception)
             {
@@ -650,7 +649,6 @@ namespace REMSView.Libraries
             {
 
                 endD = DateOnly.Parse(endS.Substring(0, 4) + "-" + endS.Substring(4, 2) + "-" + endS.Substring(6));
-                var year = endD.Year;
             }
             catch (System.Exception)
             {
@@ -690,7 +688,7 @@ namespace REMSView.Libraries
 
             string monStatus = "monStatus";
             string currentValue = currentRecord[monStatus];
-            string shouldString = $"Should use Monitor Status codes E, G, or P as listed in DOE M 231.1-1.";
+            string shouldString = "Should use Monitor Status codes E, G, or P as listed in DOE M 231.1-1.";
 
             if (string.IsNullOrEmpty(currentValue))
             {
@@ -1002,8 +1000,6 @@ namespace REMSView.Libraries
         // For the deep external doses...
         private int validateMaxDoseAndMeasurementCode(string doseName)
         {
-            var doseMeas = currentRecord[doseName];
-
             int value = validateIntegerField(doseName, BLANK_IS_OK);
             validateMaxDoseLimit(doseName, value);
             validateMeasurementCode(doseName, value);

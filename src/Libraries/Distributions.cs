@@ -10,7 +10,7 @@ namespace REMSView.Libraries;
 public class Distributions
 {
     private Distribution fileDist;
-    private SortedList<String, Object> distSet = new SortedList<String, Object>();
+    private SortedList<String, Distribution> distSet = new SortedList<String, Distribution>();
 
     private AppConfig ap;
 
@@ -31,15 +31,15 @@ public class Distributions
             return false;
 
         Distribution dObj = null;
-        if (distSet.ContainsKey((String)orgCode))
+        if (distSet.ContainsKey(orgCode))
         {
-            dObj = (Distribution)distSet[(String)orgCode];
+            dObj = distSet[orgCode];
         }
         else
         {
             // A distribution is created lazily the first time a code is seen.
             dObj = new Distribution(orgCode, ap);
-            distSet.Add((String)orgCode, dObj);
+            distSet.Add(orgCode, dObj);
         }
         return dObj.update(rtObj);
     }
@@ -48,7 +48,7 @@ public class Distributions
     {
         foreach (String key in distSet.Keys)
         {
-            ((Distribution)distSet[key]).printOut(inputfilename, saveDirectory, inputfile_basename);
+            distSet[key].printOut(inputfilename, saveDirectory, inputfile_basename);
         }
         fileDist.printOut(inputfilename, saveDirectory, inputfile_basename);
     }

@@ -104,7 +104,7 @@ public sealed class Rules
         {
             if ((bool)rulesList[i] == false)
             {
-                dRule.Append("    " + (String)rulesNameList[i] + "\n");
+                dRule.Append("    " + rulesNameList[i] + "\n");
             }
         }
         return dRule;

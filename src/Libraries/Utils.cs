@@ -43,10 +43,8 @@ public class Utils
     {
         // Pads to 10 characters. A value whose text is longer than 10 gives a negative count, and
         // the string constructor then throws.
-        string spaces = new string(" ".ToCharArray()[0], 10 - value.ToString().Length);
+        string spaces = new string(' ', 10 - value.ToString().Length);
 
-        string s = spaces + value;
-
-        return s;
+        return spaces + value;
     }
 }

@@ -458,7 +458,7 @@ public class Index : ComponentBase
             prefix = prefix.Substring(0, extensionStart);
 
         // Define output file paths
-        string errFileName = new String((saveDirectory + prefix + ".err").ToCharArray());
+        string errFileName = saveDirectory + prefix + ".err";
 
         try
         {
