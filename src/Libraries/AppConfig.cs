@@ -348,11 +348,11 @@ namespace REMSView.Libraries
 			ArrayList thelist = null;
 
 			Type list_type = typeof(REMSView.Properties.DefaultSettings.LIST);
-			MemberInfo[] converted = list_type.GetMembers();
+			MemberInfo[] listMembers = list_type.GetMembers();
 
-            for (int i = 0; i < converted.Length; i++)
+            for (int i = 0; i < listMembers.Length; i++)
             {
-				mi_name = converted[i].Name;
+				mi_name = listMembers[i].Name;
 				if (mi_name != null && mi_name.Length > 0)
 				{
 					// Organization and radionuclide codes have readers of their own; every other
@@ -389,7 +389,7 @@ namespace REMSView.Libraries
 
 		private ArrayList getDataList(String listName)
 		{
-			string mi_name = null;
+			string line = null;
 			string propertyFile = null;
 
 			ArrayList answer = new ArrayList();
@@ -419,19 +419,19 @@ namespace REMSView.Libraries
 					using (System.IO.Stream theStream = Microsoft.Maui.Storage.FileSystem.OpenAppPackageFileAsync(propertyFile).Result)
 					using (System.IO.StreamReader reader = new System.IO.StreamReader(theStream))
 					{
-						mi_name = reader.ReadLine();
-						while (mi_name != null)
+						line = reader.ReadLine();
+						while (line != null)
 						{
 							// skip comments and empty lines
-							mi_name = mi_name.Trim();
+							line = line.Trim();
 							// Lines are trimmed first, so indented "#" lines count as comments
 							// too. Duplicate lines are kept.
-							if (!mi_name.StartsWith("#") && !String.IsNullOrEmpty(mi_name))
+							if (!line.StartsWith("#") && !String.IsNullOrEmpty(line))
 							{
-								answer.Add(mi_name);
+								answer.Add(line);
 							}
 
-							mi_name = reader.ReadLine();
+							line = reader.ReadLine();
 						}
 
 						reader.Close();
@@ -524,7 +524,7 @@ namespace REMSView.Libraries
 			String line = "";
 
 			string propertyFile = null;
-			ArrayList hm = new ArrayList();
+			ArrayList answer = new ArrayList();
 
 			propertyFile = LIST.RADIONUCLIDE;
 
@@ -542,7 +542,7 @@ namespace REMSView.Libraries
 							line = line.Trim();
 							if (!line.StartsWith("#") && !String.IsNullOrEmpty(line))
 							{
-								hm.Add(line);
+								answer.Add(line);
 							}
 
 							line = reader.ReadLine();
@@ -555,7 +555,7 @@ namespace REMSView.Libraries
 				}
 			}
 
-			return hm;
+			return answer;
 		}
 
 		public Hashtable getFieldDefns()
