@@ -665,7 +665,7 @@ public class Index : ComponentBase
         // The file is packaged with the MAUI app and read at runtime using MAUI's FileSystem API
         // Reference: https://learn.microsoft.com/en-us/dotnet/maui/platform-integration/storage/file-system-helpers
         string myFile;
-        // The name is a non-empty literal, so this branch always runs.
+        // The name is a non-empty constant, so this branch always runs.
         if (!String.IsNullOrEmpty(myFile = HELP_FORMAT))
         {
             try
